@@ -1,0 +1,11 @@
+using Microsoft.AspNetCore.Components;
+
+namespace RALBEDEX.Components
+{
+    public partial class ErrorMessage
+    {
+        [Parameter]
+        [EditorRequired]
+        public string ErrorText { get; set; } = string.Empty;
+    }
+}
