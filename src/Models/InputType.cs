@@ -1,0 +1,12 @@
+namespace RALBEDEX.Models;
+
+public enum InputType
+{
+    Text,
+    Password,
+    Email,
+    Number,
+    Search,
+    Tel,
+    Url
+}

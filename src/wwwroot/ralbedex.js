@@ -1,0 +1,1 @@
+window.MyDOMGetBoundingClientRect = element => element.getBoundingClientRect();
