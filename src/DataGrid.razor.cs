@@ -79,7 +79,7 @@ namespace RALBEDEX.Components
             {
                 Headers.Add(typeof(T).ToString());
                 int index = 0;
-                foreach (var item in Data)
+                foreach (var item in Data ?? new())
                 {
                     Values.Add(new());
                     Values[index].Add(item.ToString());

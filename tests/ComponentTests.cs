@@ -1,10 +1,12 @@
 using BlazorObservers.ObserverLibrary.Services;
 using BlazorObservers.ObserverLibrary.Tasks;
 using Bunit;
+using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.JSInterop;
 using RALBEDEX.Models;
+using System.Reflection;
 
 namespace RALBEDEX.Components.Tests;
 
@@ -52,11 +54,18 @@ public class ComponentTests : BunitContext
     }
 
     [Fact]
-    public void DataGridOfTypeWithoutPropertiesShowsOneColumnNamedAfterType()
+    public async Task DataGridOfTypeWithoutPropertiesShowsOneColumnNamedAfterType()
     {
         GridWidth<int>(211);
-        var cut = Render<DataGrid<int>>(p => p.Add(c => c.Data, [1, 2]));
+        // A server circuit ends on any exception that the renderer's dispatcher reports here.
+        object? unhandled = null;
+        typeof(Dispatcher).GetEvent("UnhandledException", BindingFlags.Instance | BindingFlags.NonPublic)!.AddMethod!
+            .Invoke(Renderer.Dispatcher, [new UnhandledExceptionEventHandler((_, e) => unhandled = e.ExceptionObject)]);
+        var cut = Render<DataGrid<int>>();
+        await cut.InvokeAsync(() => { });
+        Assert.Null(unhandled);
 
+        cut.Render(p => p.Add(c => c.Data, [1, 2]));
         Assert.Equal("System.Int32", cut.Find(".grid-header-item").TextContent);
         Assert.Equal(["1", "2"], cut.FindAll(".grid-cell").Select(e => e.TextContent));
     }
