@@ -10,9 +10,9 @@ public class RadioGroup : InputBase<string>
 {
     private const string ScopeAttribute = "b-zb3uahmxd1";
 
-    private const string SelectedIconMarkup = "<div class=\"radio-icon\" b-zb3uahmxd1><svg viewBox=\"0 0 32 32\" height=\"16\" width=\"16\" b-zb3uahmxd1><circle style=\"stroke: var(--border-color, white); fill: var(--field-bg-color, white); stroke-width: 2;\" cx=\"16\" cy=\"16\" r=\"15\" b-zb3uahmxd1></circle>\r\n                            <circle style=\"fill: var(--accent-color, blue)\" cx=\"16\" cy=\"16\" r=\"10\" b-zb3uahmxd1></circle></svg></div>\r\n                    ";
+    private const string SelectedIconMarkup = $"<div class=\"radio-icon\" {ScopeAttribute}><svg viewBox=\"0 0 32 32\" height=\"16\" width=\"16\" {ScopeAttribute}><circle style=\"stroke: var(--border-color, white); fill: var(--field-bg-color, white); stroke-width: 2;\" cx=\"16\" cy=\"16\" r=\"15\" {ScopeAttribute}></circle>\r\n                            <circle style=\"fill: var(--accent-color, blue)\" cx=\"16\" cy=\"16\" r=\"10\" {ScopeAttribute}></circle></svg></div>\r\n                    ";
 
-    private const string UnselectedIconMarkup = "<div class=\"radio-icon\" b-zb3uahmxd1><svg viewBox=\"0 0 32 32\" height=\"16\" width=\"16\" b-zb3uahmxd1><circle style=\"stroke: var(--border-color, white); fill: var(--field-bg-color, white); stroke-width: 2;\" cx=\"16\" cy=\"16\" r=\"15\" b-zb3uahmxd1></circle></svg></div>\r\n                    ";
+    private const string UnselectedIconMarkup = $"<div class=\"radio-icon\" {ScopeAttribute}><svg viewBox=\"0 0 32 32\" height=\"16\" width=\"16\" {ScopeAttribute}><circle style=\"stroke: var(--border-color, white); fill: var(--field-bg-color, white); stroke-width: 2;\" cx=\"16\" cy=\"16\" r=\"15\" {ScopeAttribute}></circle></svg></div>\r\n                    ";
 
     ElementReference RadioGroupBox;
 
