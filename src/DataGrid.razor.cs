@@ -50,9 +50,7 @@ namespace RALBEDEX.Components
             {
                 foreach (var prop in Properties)
                 {
-                    string name = prop.Name;
-                    name = FormatHeaders(name);
-                    Headers.Add(name);
+                    Headers.Add(FormatHeaders(prop.Name));
                 }
 
                 if (Data != null && Data.Count() > 0)
